@@ -1,0 +1,137 @@
+using UnityEngine;
+using System.Collections;
+
+public class Antonov : Aircraft {
+	public Transform[] propeller;
+	public GameObject animObject;
+
+	public AudioSource landingGearSound;
+	public ParticleSystem dustGroundA, dustGroundB;
+
+	/// <summary>
+	/// closeState is the gear clip length; animation time 0 is gear down and closeState is gear up.
+	/// </summary>
+	private float closeState, deployTimer;
+	private bool targetWHeelDown;
+
+	private void Start(){
+		aircraftType = Main.CARGOPLANE_TYPE;
+	}
+
+	public override void customInit (){
+		landingGearSound = Main.instance.soundHandler.setAudioSource(Main.instance.soundHandler.landingGear, gameObject);
+		landingGearSound.playOnAwake = false;
+		landingGearSound.maxDistance = 100f;
+		landingGearSound.rolloffMode = AudioRolloffMode.Linear;
+
+		fixedWheel = false;
+
+		// Speed 0 holds the clip on one frame so only the time set below decides the gear pose.
+		animObject.animation["Base Stack"].speed = 0;
+		closeState = animObject.animation.clip.length;
+
+		if (isLanded) {
+			animObject.animation["Base Stack"].time = 0;
+			wheelDown = true;
+		} else {
+			animObject.animation["Base Stack"].time = closeState;
+			wheelDown = false;
+		}
+
+		targetWHeelDown = wheelDown;
+
+		animObject.animation.Play ();
+
+		if (wheelDown) {
+			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "ON";
+		} else {
+			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "FALSE";
+		}
+		Main.instance.gameScreen.HUD.landingGearStateTxt.color = Color.green;
+
+		base.customInit ();
+	}
+
+	// Update is called once per frame
+	void Update(){
+		foreach (Transform item in propeller) {
+			// Spin is capped at 60 degrees per frame.
+			item.Rotate(Vector3.back * Mathf.Min(60, rigidbody.velocity.magnitude * 2));
+
+			// Engine volume reaches full at minFowardSpeed and scales with the sfx setting.
+			engineSound.volume = Mathf.Clamp01(rigidbody.velocity.magnitude / minFowardSpeed) * Main.instance.soundHandler.sfxVol;
+		}
+
+		// The gear state only changes once the whole clip has played out, so wheelDown stays at
+		// the old value during the move.
+		if (deployTimer > 0) {
+			deployTimer -= Time.deltaTime;
+
+			if (deployTimer <= 0) {
+				wheelDown = targetWHeelDown;
+
+				animObject.animation["Base Stack"].speed = 0;
+
+				if (wheelDown) {
+					animObject.animation["Base Stack"].time = 0;
+					Main.instance.gameScreen.HUD.updateCatChat("Landing gear down! Ready to land pilot!", Hud.NORMAL);
+				} else {
+					animObject.animation["Base Stack"].time = closeState;
+					Main.instance.gameScreen.HUD.updateCatChat("Landing gear up!", Hud.NORMAL);
+				}
+
+				if (wheelDown) {
+					Main.instance.gameScreen.HUD.landingGearStateTxt.text = "ON";
+				} else {
+					Main.instance.gameScreen.HUD.landingGearStateTxt.text = "OFF";
+				}
+			}
+
+			// This holds forceWheelTimer up every frame while gear is moving or down in the air.
+			Main.instance.activeMission.forceWheelTimer = 0.3f;
+		} else if (!isLanded && wheelDown) {
+			Main.instance.activeMission.forceWheelTimer = 0.1f;
+		}
+	}
+
+	public override void customShowLandingDust ()
+	{
+		if (inWater) {
+		} else {
+			dustGroundA.enableEmission = true;
+			dustGroundB.enableEmission = true;
+		}
+		base.customShowLandingDust ();
+	}
+
+	public override void customHideLandingDust (){
+		dustGroundA.enableEmission = false;
+		dustGroundB.enableEmission = false;
+		base.customShowLandingDust ();
+	}
+
+	public override void landingGearToggle (){
+		// Toggling only works airborne in the NORMAL state.
+		if (!isLanded && state == NORMAL) {
+			targetWHeelDown = !targetWHeelDown;
+
+			if (targetWHeelDown) {
+				// Lowering plays the clip backwards from the up end; raising plays it forwards
+				// from 0.
+				deployTimer = closeState;
+				animObject.animation["Base Stack"].speed = -1;
+				animObject.animation["Base Stack"].time = closeState;
+			} else {
+				deployTimer = closeState;
+				animObject.animation["Base Stack"].speed = 1;
+				animObject.animation["Base Stack"].time = 0;
+			}
+
+			landingGearSound.Play();
+
+			animObject.animation.Play ();
+
+			base.landingGearToggle ();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class GamePad : MonoBehaviour {
+	public VPad leftPad;
+	public VPad rightPad;
+
+	void Start(){
+		
+	}
+
+	// Update is called once per frame
+	void Update () {
+
+	}
+}
