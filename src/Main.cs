@@ -11,6 +11,10 @@ using UnityEngine;
 public class Main : MonoBehaviour {
 
     public static Main instance;
+    public const int PRIVATEPLANE_TYPE = 0;
+    public const int AIRLINER_TYPE = 1;
+    public const int CARGOPLANE_TYPE = 2;
+    public const int HELICOPTER_TYPE = 3;
     public GamePad gamePad;
 	public MoreGamesPage moreGames;
 	public gameModeScreen gameMode;
