@@ -130,6 +130,7 @@ public class LevelSelect : MonoBehaviour {
 
 			for (int i = 0; i < 15; i ++) {
 				LevelSelectObject level = levelSelectors[i];
+				level.Queue = i;
 
 				// The first one or two random missions stay at their base requirement; the rest
 				// need addRequirement more.
@@ -178,6 +179,8 @@ public class LevelSelect : MonoBehaviour {
 				
 				currentLevel.completed.SetActive(i < numComplete);
 			}
+		} else {
+			levelSelectors[levelSelected].completed.SetActive(true);
 		}
 	}
 
@@ -233,6 +236,7 @@ public class LevelSelect : MonoBehaviour {
 	private void changeMode(){
 		isCampaign = !isCampaign;
 
+		rebuild ();
 		init ();
 	}
 
@@ -240,6 +244,7 @@ public class LevelSelect : MonoBehaviour {
 		// Cycles through the four aircraft types by value 0 to 3.
 		aircraftMode = (aircraftMode + 1) % 4;
 		
+		rebuild ();
 		init();
 	}
 
@@ -257,6 +262,7 @@ public class LevelSelect : MonoBehaviour {
 			}
 		} else {
 			levelSelected ++;
+			levelSelectors [levelSelected].init ();
 			levelSelectors [levelSelected].startMission ();
 		}
 	}

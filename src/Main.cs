@@ -103,7 +103,7 @@ public class Main : MonoBehaviour {
 
     public void registerRandom()
     {
-        
+        levelSelect.updateCompleted();
     }
 
     public void initMainMenu()
