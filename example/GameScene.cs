@@ -407,8 +407,8 @@ public static class GameScene
             for (int e = 0; e < enemies.Length; e++) enemies[e] = Math.Min(enemyJet.LEGENDARY, 1 + i / 2);
             missions[i] = Mission(name + "Mission" + (i + 1), 100 + 50 * i, i % 4, 120 + 30 * i, enemies);
             missions[i].isDay = i % 4 != 3;
-            // The fifth mission has an emergency: the engine fails after half a minute in the air.
-            missions[i].emergencyTimer = i == 4 ? 30 : 0;
+            // The second mission has an emergency: once the sky is clear the engine fails within 20 seconds in the air.
+            missions[i].emergencyTimer = i == 1 ? 20 : 0;
         }
         if (tutorial != null)
         {
@@ -432,7 +432,7 @@ public static class GameScene
         limiter.speedFowardMax = 60;
         limiter.speedFowardMin = 30;
         Ring("TutorialRing", t, 50, 100, 300);
-        LevelEndHide gate = Add<LevelEndHide>("TutorialGate", t, 50, 120, 600);
+        LevelEndHide gate = Add<LevelEndHide>("TutorialGate", t, 50, 100, 600);
         gate.gameObject.AddComponent<Collider>().isTrigger = true;
         gate.GetComponent<Collider>().radius = 40;
         return Prefab(tutorial.gameObject);
