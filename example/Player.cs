@@ -9,12 +9,12 @@ using UnityEngine;
 
 public class Player
 {
-    /// <summary>Builds the scene with saved data under dataPath and runs the first frame.</summary>
-    public Player(string dataPath)
+    /// <summary>Builds the scene with saved data under dataPath and runs the first frame; the adverts come from the stand-in file unless another address is given.</summary>
+    public Player(string dataPath, string advertsAddress = null)
     {
         Scene.Reset();
         Application.persistentDataPath = dataPath;
-        GameScene.Build(Path.Combine(AppContext.BaseDirectory, "inhouse-ads.xml"));
+        GameScene.Build(advertsAddress ?? Path.Combine(AppContext.BaseDirectory, "inhouse-ads.xml"));
         Scene.Step();
     }
 

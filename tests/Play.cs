@@ -12,7 +12,9 @@ static class Play
     public static string DataPath;
 
     /// <summary>A new game whose saved preferences are these lines ("flightTime=100").</summary>
-    public static Player Start(params string[] prefs)
+    public static Player Start(params string[] prefs) { return StartWith(null, prefs); }
+
+    public static Player StartWith(string advertsAddress, params string[] prefs)
     {
         DataPath = Path.Combine(Path.GetTempPath(), "fighterjet-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
@@ -20,7 +22,7 @@ static class Play
         Log = new StringWriter();
         Console.SetOut(Log);
         UnityEngine.Random.InitState(7);
-        return new Player(DataPath);
+        return new Player(DataPath, advertsAddress);
     }
 
     /// <summary>Runs the commands, split by ';', and returns the last screen.</summary>
