@@ -74,6 +74,8 @@ public class JobTests
         Assert.Contains("mode (480,520): Campaign", page);
         Assert.Contains("prevPage", page);
         Assert.InRange(Main.instance.levelSelect.holder.position.x, -10.1f, -9.9f);
+        p.Run("tap freeFlight");
+        Assert.Equal("Free Flight", Play.Mission.missionDesc);
     }
 
     [Fact]
