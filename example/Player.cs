@@ -103,6 +103,16 @@ public class Player
             buttons.Add(level != null ? "level " + level.numText.text : item.gameObject.name);
         }
         s.AppendLine("buttons: " + string.Join(", ", buttons));
+        if (Main.instance.gameScreen.gameObject.activeInHierarchy)
+        {
+            // What the 3D view would show: day or night, the weather, and where the sea lies around the camera.
+            Weather w = Main.instance.weather;
+            Vector3 sea = Vector3.zero, cam = Main.instance.gameCam.transform.position;
+            Paralax[] tiles = UnityEngine.Object.FindObjectsOfType<Paralax>();
+            foreach (Paralax tile in tiles) sea += tile.transform.position / tiles.Length;
+            s.AppendLine("world: " + RenderSettings.skybox + ", sun " + Main.instance.gameScreen.sun.intensity + ", rain " + (w.rain.emit ? "on" : "off") + ", sand " + (w.sand.enableEmission ? "on" : "off")
+                + ", camera at (" + Math.Round(cam.x) + "," + Math.Round(cam.z) + "), sea around (" + Math.Round(sea.x) + "," + Math.Round(sea.z) + ")");
+        }
         SoundHandler sound = Main.instance.soundHandler;
         List<string> sounds = new List<string>();
         foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType<AudioSource>())
