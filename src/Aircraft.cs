@@ -185,6 +185,14 @@ public class Aircraft : MonoBehaviour {
 		}
 		float wheelHeight = wheelPos.position.y - groundHeight;
 
+		if (!isLanded && wheelHeight <= 0) {
+			if (airport != null && wheelDown && upSpeed >= touchDownSink) {
+				touchDown (airport);
+			} else {
+				crash (airport != null, airport == null);
+				return;
+			}
+		}
 		if (isLanded) {
 			if (airport == null) {
 				// Rolled off the runway into the sea.
@@ -195,13 +203,6 @@ public class Aircraft : MonoBehaviour {
 			transform.position = transform.position + Vector3.down * wheelHeight;
 			wheelHeight = 0;
 			arrivingAirport = airport;
-		} else if (wheelHeight <= 0) {
-			if (airport != null && wheelDown && upSpeed >= touchDownSink) {
-				touchDown (airport);
-			} else {
-				crash (airport != null, airport == null);
-				return;
-			}
 		}
 
 		Vector2 steer = Main.instance.gamePad.rightPad.GetPosition ();
@@ -304,7 +305,6 @@ public class Aircraft : MonoBehaviour {
 		arrivingAirport = airport;
 		throttle = 0;
 		upSpeed = 0;
-		transform.position = new Vector3 (transform.position.x, transform.position.y - wheelPos.position.y + airport.anchor.position.y, transform.position.z);
 		Main.instance.soundHandler.playAudio (Main.instance.soundHandler.touchDown, transform.position);
 		customShowLandingDust ();
 	}
