@@ -17,12 +17,15 @@ public class enemyJet : MonoBehaviour
     public bool isLocked;
     public Transform model;
 
-	// Use this for initialization
-	void Start () {
-        smoke.SetActive(false);
+    void Awake () {
         // Default speed before setAI sets it; DUMB and EVADE keep the random 30 to 100 unless
         // setAI overrides it.
         speed = Random.Range(30, 100);
+    }
+
+	// Use this for initialization
+	void Start () {
+        smoke.SetActive(false);
 	    // Each jet owns a HUD marker, destroyed alongside it in destroy.
 	    lockObject = (lockInterface)Instantiate(Main.instance.gameScreen.HUD.lockTarget);
         lockObject.transform.parent = Main.instance.gameScreen.HUD.transform;

@@ -122,6 +122,11 @@ public class JobTests
         Assert.Equal(8, Object.FindObjectsOfType<enemyJet>().Length);
         Assert.Equal(8, s.Split('\n').Count(l => l.StartsWith("rank (") && l.EndsWith(": ELITE")));
         Assert.Equal(8, s.Split('\n').Count(l => l.StartsWith("distance (")));
+        // Each elite keeps the 80 to 100 speed its rank gives.
+        enemyJet[] enemies = Object.FindObjectsOfType<enemyJet>();
+        Vector3[] from = enemies.Select(e => e.transform.position).ToArray();
+        p.Run("wait 1");
+        Assert.All(enemies.Select((e, i) => Vector3.Distance(from[i], e.transform.position)), d => Assert.InRange(d, 79.9f, 100));
     }
 
     [Fact]
