@@ -155,7 +155,7 @@ public static class GameScene
         BuildGameScreen(main, ui);
 
         // Virtual pads.
-        main.gamePad = Add<GamePad>("GamePad", ui);
+        main.gamePad = Add<GamePad>("GamePad", main.gameScreen.transform);
         main.gamePad.leftPad = Pad("leftPad", main.gamePad.transform, -3.6f);
         main.gamePad.rightPad = Pad("rightPad", main.gamePad.transform, 3.6f);
         Hidden(main.gamePad.gameObject);

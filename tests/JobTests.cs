@@ -232,7 +232,9 @@ public class JobTests
         Assert.Null(Play.Mission.targetAirport);
         Assert.Equal(int.MaxValue, Play.Jet.fuelTimeMax);
         Assert.NotEmpty(Object.FindObjectsOfType<enemyJet>());
-        Assert.Contains("campaignTile", p.Run("tap backToMenu"));
+        string modes = p.Run("tap backToMenu");
+        Assert.Contains("campaignTile", modes);
+        Assert.DoesNotContain("leftPad", modes);
     }
 
     [Fact]
