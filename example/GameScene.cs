@@ -349,7 +349,7 @@ public static class GameScene
     static missileHandler Missile()
     {
         missileHandler missile = Add<missileHandler>("Missile", null);
-        missile.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        missile.gameObject.AddComponent<Rigidbody>().useGravity = false;
         missile.gameObject.AddComponent<Collider>().radius = 2;
         return Prefab(missile.gameObject).GetComponent<missileHandler>();
     }

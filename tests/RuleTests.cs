@@ -182,6 +182,17 @@ public class RuleTests
         Assert.All(shots, t => Assert.True(t == enemies[1].transform || t == enemies[4].transform));
         Assert.Contains(enemies[4].transform, shots);
         Assert.Contains(enemies[1].transform, shots);
+        // Touching enemy jets don't collide; two player missiles bring an elite down.
+        enemies[2].transform.position = enemies[3].transform.position;
+        for (int i = 0; i < 2; i++)
+        {
+            missileHandler missile = (missileHandler)Object.Instantiate(Main.instance.missile, enemies[1].transform.position, Quaternion.identity);
+            missile.init(enemies[1].transform, 100, 300, true);
+            p.Run("wait 0.1");
+        }
+        Assert.Equal(2, enemies[2].health);
+        Assert.Equal(2, enemies[3].health);
+        Assert.Equal(0, enemies[1].health);
     }
 
     [Fact]

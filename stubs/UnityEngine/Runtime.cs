@@ -227,7 +227,8 @@ namespace UnityEngine
                         Send(a, "OnTriggerEnter", b);
                         Send(b, "OnTriggerEnter", a);
                     }
-                    else
+                    // Collision messages need a non-kinematic body on one side, as in Unity.
+                    else if ((ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic))
                     {
                         Send(a, "OnCollisionEnter", Hit(a, b));
                         Send(b, "OnCollisionEnter", Hit(b, a));
