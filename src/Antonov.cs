@@ -45,7 +45,7 @@ public class Antonov : Aircraft {
 		if (wheelDown) {
 			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "ON";
 		} else {
-			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "FALSE";
+			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "OFF";
 		}
 		Main.instance.gameScreen.HUD.landingGearStateTxt.color = Color.green;
 
@@ -107,7 +107,7 @@ public class Antonov : Aircraft {
 	public override void customHideLandingDust (){
 		dustGroundA.enableEmission = false;
 		dustGroundB.enableEmission = false;
-		base.customShowLandingDust ();
+		base.customHideLandingDust ();
 	}
 
 	public override void landingGearToggle (){

@@ -42,7 +42,7 @@ public class Jetplane : Aircraft {
 		if (wheelDown) {
 			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "ON";
 		} else {
-			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "FALSE";
+			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "OFF";
 		}
 		
 		Main.instance.gameScreen.HUD.landingGearStateTxt.color = Color.green;
@@ -97,7 +97,7 @@ public class Jetplane : Aircraft {
 	public override void customHideLandingDust (){
 		dustGroundA.enableEmission = false;
 		dustGroundB.enableEmission = false;
-		base.customShowLandingDust ();
+		base.customHideLandingDust ();
 	}
 	
 	public override void landingGearToggle (){

@@ -33,6 +33,6 @@ public class PropellerPlane : Aircraft {
     public override void customHideLandingDust()
     {
         dustGround.enableEmission = false;
-        base.customShowLandingDust();
+        base.customHideLandingDust();
     }
 }
