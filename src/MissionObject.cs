@@ -321,7 +321,7 @@ public class MissionObject : MonoBehaviour {
                 targetNum++;
                 if (enemyAircraft.isLocked)
                 {
-                    fireQueue++;
+                    fireQueue = targetNum;
                     return enemyAircraft.transform;
                 }
             }
@@ -426,7 +426,7 @@ public class MissionObject : MonoBehaviour {
                         resetTimer -= Time.deltaTime;
                     }
 
-                    dragCamTarget =  Main.instance.gameCam.transform.up * horiShift + Main.instance.gameCam.transform.forward * vertShift;
+                    dragCamTarget =  Vector3.up * horiShift - Vector3.right * vertShift;
                     dragCam = Vector3.Lerp(dragCam, dragCamTarget, Time.deltaTime);
                     Main.instance.gameCam.transform.Rotate(dragCam);
                 }
@@ -470,7 +470,7 @@ public class MissionObject : MonoBehaviour {
                 if (beepDelay <= 0)
                 {
                     Main.instance.soundHandler.playAudio(Main.instance.soundHandler.alarm, Vector3.zero);
-                    beepDelay = Mathf.Clamp(0.1f, altitude / 1000f, 1f);
+                    beepDelay = Mathf.Clamp(altitude / 1000f, 0.1f, 1f);
                     
                 }
                 else
@@ -672,7 +672,7 @@ public class MissionObject : MonoBehaviour {
             float lowWindPitch = Mathf.Clamp(velocity / 200, 0.8f, 2.2f);
             Main.instance.soundHandler.lowWind.pitch = lowWindPitch;
 
-            aircraft.engineSound.pitch = Mathf.Clamp(0.7f, velocity / aircraft.maxFowardSpeed, 1.3f);
+            aircraft.engineSound.pitch = Mathf.Clamp(velocity / aircraft.maxFowardSpeed, 0.7f, 1.3f);
             aircraft.engineSound.volume = Main.instance.soundHandler.sfxVol;
         }
     }

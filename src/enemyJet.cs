@@ -183,7 +183,7 @@ public class enemyJet : MonoBehaviour
         {
             Main.instance.activeMission.forceShake = 0.5f;
         }
-        Destroy(explode2);
+        Destroy(explode2, 1);
     }
 
     void FixedUpdate()
@@ -231,7 +231,7 @@ public class enemyJet : MonoBehaviour
                         {
                             missileHandler m = (missileHandler)Instantiate(Main.instance.missile, transform.position, transform.rotation);
                             m.init(Main.instance.activeMission.aircraft.transform, speed, 140, false);
-                            m.turnSpeed = turnSpeed;
+                            m.turnSpeed = missileTurnSpeed;
                             fireRate = fireRateMax;
                         }
                     }

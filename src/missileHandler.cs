@@ -72,6 +72,8 @@ public class missileHandler : MonoBehaviour {
 		}
 		Destroy (boom, 1);
 		Destroy (this.gameObject);
+		// Destroy waits for the frame's end; inactive, the missile takes no further fixed steps.
+		this.gameObject.SetActive (false);
 	}
 
 	void OnDrawGizmos(){
