@@ -111,11 +111,10 @@ public class FighterJet : Aircraft {
 			deployTimer -= Time.deltaTime;
 
 			if (targetWHeelDown) {
-				// The deploy timer counts down from at most 0.5, so the lerp only covers part of
-				// the arc before the final state is shown.
-				setWheelRotations(Quaternion.Lerp (openRotation, closeRotation, deployTimer));
+				// The deploy timer counts down from deployDuration, so the lerp covers the whole arc.
+				setWheelRotations(Quaternion.Lerp (openRotation, closeRotation, deployTimer / deployDuration));
 			} else {
-				setWheelRotations (Quaternion.Lerp (closeRotation, openRotation, deployTimer));
+				setWheelRotations (Quaternion.Lerp (closeRotation, openRotation, deployTimer / deployDuration));
 			}
 
 			if (deployTimer <= 0) {
@@ -165,7 +164,7 @@ public class FighterJet : Aircraft {
 	public override void customHideLandingDust (){
 		dustGroundA.enableEmission = false;
 		dustGroundB.enableEmission = false;
-		base.customShowLandingDust ();
+		base.customHideLandingDust ();
 	}
 
 	public override void landingGearToggle (){

@@ -32,6 +32,7 @@ public class SoundHandler : MonoBehaviour {
         if (music == null)
         {
             musicSource.Stop();
+            musicSource.clip = null;
             return;
         }
 

@@ -31,7 +31,7 @@ public class bonusRing : MonoBehaviour
     public void setup(float scale, int _value)
     {
         value = _value;
-        transform.localScale = Vector2.one * scale;
+        transform.localScale = Vector3.one * scale;
 
         Vector3 left = transform.position - transform.right * scale;
         Vector3 center = transform.position;

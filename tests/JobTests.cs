@@ -107,7 +107,10 @@ public class JobTests
         Assert.False(Play.Jet.isLanded);
         Assert.True(Play.Jet.transform.position.y > 85);
         Assert.Contains("camera (730,570): Cockpit", p.Run("tap changeCamera"));
-        Assert.Contains("gear (60,370): OFF", p.Run("tap landingGear;wait 1"));
+        // The gear swings up from open over the whole arc.
+        p.Run("tap landingGear;wait 0.02");
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, Object.FindObjectsOfType<Transform>().Single(t => t.gameObject.name == "WheelFront").localRotation), 0, 10);
+        Assert.Contains("gear (60,370): OFF", p.Run("wait 1"));
         // The right pad turns the jet.
         p.Run("pad right 1 0;wait 2;pad right off");
         Assert.InRange(Play.Jet.transform.eulerAngles.y, 20, 120);
@@ -279,9 +282,13 @@ public class JobTests
         Play.HUD.autoPilotBut.SetActive(true);
         Assert.Contains("): ON", p.Run("tap autoPilot"));
         float heading = Play.Jet.transform.eulerAngles.y;
+        Camera cam = Main.instance.gameCam;
+        // A vertical drag pitches the view up, with no roll.
+        p.Run("tap landingGear;wait 1;drag 0 200;wait 1");
+        Assert.InRange(cam.transform.right.y, -0.01f, 0.01f);
+        Assert.True(cam.transform.forward.y > (Play.Jet.lookAnchor.position - cam.transform.position).normalized.y + 0.2f);
         p.Run("pad right 1 1;wait 1;drag 200 0;wait 1");
         Assert.Equal(heading, Play.Jet.transform.eulerAngles.y, 1);
-        Camera cam = Main.instance.gameCam;
         Vector3 look = Play.Jet.lookAnchor.position - cam.transform.position;
         Assert.True(Vector3.Dot(cam.transform.forward, look.normalized) < 0.999f);
     }
@@ -344,6 +351,10 @@ public class JobTests
         Assert.Contains("missileLaunch", p.Run("tap fireMissile"));
         Assert.DoesNotContain("missileLaunch", p.Run("wait 1.1"));
         Assert.Contains("music: menuMusic", p.Run("tap backToMenu"));
+        // Music stopped by no clip plays again when its clip is asked for.
+        Main.instance.soundHandler.playMusic(null);
+        Main.instance.soundHandler.playMusic(Main.instance.soundHandler.menuMusic);
+        Assert.True(Main.instance.soundHandler.musicSource.isPlaying);
     }
 
     [Fact]
