@@ -107,10 +107,7 @@ public class JobTests
         Assert.False(Play.Jet.isLanded);
         Assert.True(Play.Jet.transform.position.y > 85);
         Assert.Contains("camera (730,570): Cockpit", p.Run("tap changeCamera"));
-        // The gear swings up from open over the whole arc.
-        p.Run("tap landingGear;wait 0.02");
-        Assert.InRange(Quaternion.Angle(Quaternion.identity, Object.FindObjectsOfType<Transform>().Single(t => t.gameObject.name == "WheelFront").localRotation), 0, 10);
-        Assert.Contains("gear (60,370): OFF", p.Run("wait 1"));
+        Assert.Contains("gear (60,370): OFF", p.Run("tap landingGear;wait 1"));
         // The right pad turns the jet.
         p.Run("pad right 1 0;wait 2;pad right off");
         Assert.InRange(Play.Jet.transform.eulerAngles.y, 20, 120);

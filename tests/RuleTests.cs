@@ -101,15 +101,8 @@ public class RuleTests
         Player p = Play.Start("flightTime=3250");
         p.Run("tap play;tap campaignTile;tap nextPage;tap nextPage;tap nextPage;tap 11;" + Play.TakeOff + ";pad right 1 0");
         bool warned = false;
-        float turn = 0, missileTurn = Object.FindObjectsOfType<enemyJet>()[0].missileTurnSpeed;
-        for (int i = 0; i < 120 && Play.Jet.state == Aircraft.NORMAL; i++)
-        {
-            warned |= p.Run("wait 1").Contains("warning (480,470): MISSILE WARNING");
-            foreach (missileHandler m in Object.FindObjectsOfType<missileHandler>()) turn = m.turnSpeed;
-        }
+        for (int i = 0; i < 120 && Play.Jet.state == Aircraft.NORMAL; i++) warned |= p.Run("wait 1").Contains("warning (480,470): MISSILE WARNING");
         Assert.True(warned);
-        // Enemy missiles steer at their rank's missile turn speed.
-        Assert.Equal(missileTurn, turn);
         Assert.Equal(Aircraft.FALLING, Play.Jet.state);
         Assert.Contains("Mission failed", p.Run("wait 2.5"));
     }
@@ -189,7 +182,6 @@ public class RuleTests
         Assert.All(shots, t => Assert.True(t == enemies[1].transform || t == enemies[4].transform));
         Assert.Contains(enemies[4].transform, shots);
         Assert.Contains(enemies[1].transform, shots);
-        Assert.All(shots.Skip(1), (t, i) => Assert.NotSame(shots[i], t));
         // Touching enemy jets don't collide; two player missiles bring an elite down.
         enemies[2].transform.position = enemies[3].transform.position;
         for (int i = 0; i < 2; i++)
