@@ -138,7 +138,7 @@ public class FighterJet : Aircraft {
 			Main.instance.activeMission.forceWheelTimer = 0.1f;
 		}
 
-		if (Main.instance.gameScreen.cameraMode == 0) {
+		if (Main.instance.gameScreen.cameraMode == GameScreen.BACK_CAMERA) {
 			if (forceFoward >= speedShake) {
 				// The view widens slowly, 5 degrees a second, and narrows faster, 20, giving a
 				// speed effect in the back camera only.

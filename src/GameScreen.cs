@@ -153,8 +153,8 @@ public class GameScreen : MonoBehaviour {
 		newMission.spawnAirportID = Main.instance.homeBase.airportID;
 		newMission.targetAirportID = Main.instance.homeBase.airportID;
 
-		// Random missions always use weather 3 and start and end at home base.
-		newMission.weather = 3;
+		// Random missions always use sand weather and start and end at home base.
+		newMission.weather = Weather.SAND;
 
 		newMission.missionDesc = "Destroy " + newMission.enemyAIList.Count + " enemy plane";
 

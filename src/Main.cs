@@ -168,10 +168,10 @@ public class Main : MonoBehaviour {
         {
             activeMission.end();
         }
-        // A null mission means a random mission is generated with argument 2.
+        // A null mission means a random cargo plane mission is generated.
         if (missionTarget == null)
         {
-            activeMission = gameScreen.generateRandomMission(2);
+            activeMission = gameScreen.generateRandomMission(CARGOPLANE_TYPE);
         }
         else
         {
@@ -197,11 +197,11 @@ public class Main : MonoBehaviour {
             activeMission.end();
         }
         activeMission = gameScreen.generateRandomMission(aircraftMode);
-        // 2147483647 is int.MaxValue, stored into float timers. The fuel and emergency countdowns
-        // therefore never reach zero in practice.
-        activeMission.timer = activeMission.emergencyTimer = 2147483647;
+        // Stored into float timers, int.MaxValue keeps the fuel and emergency countdowns from ever
+        // reaching zero in practice.
+        activeMission.timer = activeMission.emergencyTimer = int.MaxValue;
         activeMission.flightReward = 0;
-        activeMission.weather = 0;
+        activeMission.weather = Weather.CLEAR;
         activeMission.missionDesc = "Free Flight";
         // A null target airport is how MissionObject.init detects free flight.
         activeMission.targetAirport = null;

@@ -16,7 +16,7 @@ public class MissionObject : MonoBehaviour {
     public int flightRequirement = 0;
     public int flightReward = 0;
     public int flightBonus = 0;
-    public int weather = 0;
+    public int weather = Weather.CLEAR;
     public GameObject customObject;
     GameObject addedObject;
     bool inMission = false;
@@ -268,7 +268,7 @@ public class MissionObject : MonoBehaviour {
 
         if (victory)
         {
-            Main.instance.gameScreen.HUD.updateCatChat("Sky is clear, back to the base!", 0);
+            Main.instance.gameScreen.HUD.updateCatChat("Sky is clear, back to the base!", Hud.NORMAL);
             // On victory the spawn airport becomes the landing target, which turns on the approach
             // guidance in Update.
             freeFlight = false;
@@ -337,22 +337,22 @@ public class MissionObject : MonoBehaviour {
                 Vector3 camPos;
                 Transform lookTarget;
                 int camState = Main.instance.gameScreen.cameraMode;
-                // While forceWheelTimer runs, the landing camera (state 2) overrides the player's
-                // camera choice.
+                // While forceWheelTimer runs, the landing camera overrides the player's camera
+                // choice.
                 if (forceWheelTimer > 0)
                 {
                     forceWheelTimer -= Time.deltaTime;
-                    camState = 2;
+                    camState = GameScreen.LANDING_CAMERA;
                 }
 
                 switch (camState) {
-                    case 0:
+                    case GameScreen.BACK_CAMERA:
                         camPos = aircraft.cameraAnchor.position;
                         lookTarget = aircraft.lookAnchor;
                         attachMode = aircraft.attachMode;
                         isCamAttached = true;
                         break;
-                    case 1:
+                    case GameScreen.COCKPIT_CAMERA:
                         camPos = aircraft.cockpitAnchor.position;
                         lookTarget = aircraft.cockpitAnchor.transform;
                         attachMode = true;
@@ -571,9 +571,8 @@ public class MissionObject : MonoBehaviour {
                 }
                 else
                 {
-                    // The arrow sprite turns towards the airport; the angle is converted from
-                    // radians to degrees.
-                    Main.instance.gameScreen.HUD.marker.transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(targetPos.y, targetPos.x) * 180 / 3.1415926f);
+                    // The arrow sprite turns towards the airport.
+                    Main.instance.gameScreen.HUD.marker.transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(targetPos.y, targetPos.x) * Mathf.Rad2Deg);
                 }
 
                 if (_updateWheelApproach != updateWheelApproach) {
@@ -619,7 +618,7 @@ public class MissionObject : MonoBehaviour {
                             }
                         }
                         if (approachAirportChat) {
-                            Main.instance.gameScreen.HUD.updateCatChat("Pilot!, We are approaching " + targetAirport.locationName + ", Prepare for landing!", 2);
+                            Main.instance.gameScreen.HUD.updateCatChat("Pilot!, We are approaching " + targetAirport.locationName + ", Prepare for landing!", Hud.ANNOUNCE);
                             approachAirportChat = false;
                         }
                     }
@@ -656,7 +655,7 @@ public class MissionObject : MonoBehaviour {
                     // Touchdown is matched by location name, not by object reference.
                     if (touchDownAirportChat && aircraft.isLanded && aircraft.arrivingAirport != null && targetAirport.locationName == aircraft.arrivingAirport.locationName)
                     {
-                        Main.instance.gameScreen.HUD.updateCatChat("Touchdown!", 0);
+                        Main.instance.gameScreen.HUD.updateCatChat("Touchdown!", Hud.NORMAL);
                         touchDownAirportChat = false;
                     }
                 }

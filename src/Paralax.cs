@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class Paralax : MonoBehaviour {
     public static float size = 2000f;
-    static float size15 = 2000 * 1.5f;
-    static float size3 = 2000 * 3f;
+    static float size15 = size * 1.5f;
+    static float size3 = size * 3f;
 
 	void Start () {
 	}

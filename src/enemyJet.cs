@@ -151,7 +151,7 @@ public class enemyJet : MonoBehaviour
             // it below zero.
             if (health == 0)
             {
-                Main.instance.gameScreen.HUD.updateCatChat(Main.instance.enemyDownChat[Random.Range(0, Main.instance.enemyDownChat.Length)], 0);
+                Main.instance.gameScreen.HUD.updateCatChat(Main.instance.enemyDownChat[Random.Range(0, Main.instance.enemyDownChat.Length)], Hud.NORMAL);
                 isLocked = false;
                 Main.instance.activeMission.enemyDestroyed();
 

@@ -26,7 +26,7 @@ public class tutorialScript : MonoBehaviour {
 
 	void Start () {
 		hideAll ();
-		Main.instance.gameScreen.HUD.updateCatChat ("Start training exercise, Take off Pilot!", 0);
+		Main.instance.gameScreen.HUD.updateCatChat ("Start training exercise, Take off Pilot!", Hud.NORMAL);
 		takeOff.SetActive (true);
 		// Hide missile button
 		Main.instance.gameScreen.HUD.missileButton.SetActive (false);
@@ -59,7 +59,7 @@ public class tutorialScript : MonoBehaviour {
 					Main.instance.gamePad.leftPad.forceReset ();
 					Main.instance.gamePad.rightPad.forceReset ();
 					hideAll ();
-					Main.instance.gameScreen.HUD.updateCatChat ("Good job!, now close the landing gear", 0);
+					Main.instance.gameScreen.HUD.updateCatChat ("Good job!, now close the landing gear", Hud.NORMAL);
 					hideLanding.SetActive(true);
 				}
 			} else if (tutorialState == 1) {
@@ -73,7 +73,7 @@ public class tutorialScript : MonoBehaviour {
 				if(!jet.wheelDown ){
 					Main.instance.gameScreen.HUD.landingGearObject.SetActive(false);
 					hideAll ();
-					Main.instance.gameScreen.HUD.updateCatChat ("Plane are more manuverable with landing gear closed", 0);
+					Main.instance.gameScreen.HUD.updateCatChat ("Plane are more manuverable with landing gear closed", Hud.NORMAL);
 					climbUp.SetActive(true);
 					tutorialState = 2;
 				}
@@ -92,10 +92,10 @@ public class tutorialScript : MonoBehaviour {
 					hideAll ();
 					fireMissile.SetActive (true);
 					Main.instance.gameScreen.HUD.missileButton.SetActive (true);
-					Main.instance.gameScreen.HUD.updateCatChat ("Now try to fire a missile and destroy the drone!", 0);
+					Main.instance.gameScreen.HUD.updateCatChat ("Now try to fire a missile and destroy the drone!", Hud.NORMAL);
 
 					// Spawn practice
-					tutorialJet = Main.instance.activeMission.addEnemy(0);
+					tutorialJet = Main.instance.activeMission.addEnemy(enemyJet.DUMB);
 					// The drone appears 10 units behind and 7 above the jet, with the same
 					// heading.
 					tutorialJet.transform.position = jet.transform.position + jet.transform.forward*dummyFowardDistance + Vector3.up*dummyUpDistance;
@@ -109,7 +109,7 @@ public class tutorialScript : MonoBehaviour {
 					tutorialState = 4;
 					hideAll ();
 					landing.SetActive(true);
-					Main.instance.gameScreen.HUD.updateCatChat ("Good job! return to base, You can land manually or just skip it", 0);
+					Main.instance.gameScreen.HUD.updateCatChat ("Good job! return to base, You can land manually or just skip it", Hud.NORMAL);
 					// Show tap controll
 				
 					Main.instance.gamePad.gameObject.SetActive(true);
@@ -132,7 +132,7 @@ public class tutorialScript : MonoBehaviour {
 				if(jet.isLanded){
 					// Still on ground -> go to last step
 					hideAll ();
-					Main.instance.gameScreen.HUD.updateCatChat ("Good job training is over!", 0);
+					Main.instance.gameScreen.HUD.updateCatChat ("Good job training is over!", Hud.NORMAL);
 					tutorialState = 5;
 				} else {
 					// The first hint comes after 1 second, then a random one every 4 seconds until
@@ -140,11 +140,11 @@ public class tutorialScript : MonoBehaviour {
 					if(landingTimer <= 0){
 						float rand = Random.value;
 						if(rand<0.3f){
-							Main.instance.gameScreen.HUD.updateCatChat ("Good job! return to base, You can land manually or just skip it", 0);
+							Main.instance.gameScreen.HUD.updateCatChat ("Good job! return to base, You can land manually or just skip it", Hud.NORMAL);
 						} else if(rand <0.6f){
-							Main.instance.gameScreen.HUD.updateCatChat ("Good job! return to base, Don't forget to slowdown upon approach", 0);
+							Main.instance.gameScreen.HUD.updateCatChat ("Good job! return to base, Don't forget to slowdown upon approach", Hud.NORMAL);
 						} else {
-							Main.instance.gameScreen.HUD.updateCatChat ("Good job! return to base, Don't forget to drop down the landing gear", 0);
+							Main.instance.gameScreen.HUD.updateCatChat ("Good job! return to base, Don't forget to drop down the landing gear", Hud.NORMAL);
 						}
 						landingTimer = 4;
 					} else {
