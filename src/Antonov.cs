@@ -12,7 +12,7 @@ public class Antonov : Aircraft {
 	/// closeState is the gear clip length; animation time 0 is gear down and closeState is gear up.
 	/// </summary>
 	private float closeState, deployTimer;
-	private bool targetWHeelDown;
+	private bool targetWheelDown;
 
 	private void Start(){
 		aircraftType = Main.CARGOPLANE_TYPE;
@@ -38,7 +38,7 @@ public class Antonov : Aircraft {
 			wheelDown = false;
 		}
 
-		targetWHeelDown = wheelDown;
+		targetWheelDown = wheelDown;
 
 		animObject.animation.Play ();
 
@@ -68,7 +68,7 @@ public class Antonov : Aircraft {
 			deployTimer -= Time.deltaTime;
 
 			if (deployTimer <= 0) {
-				wheelDown = targetWHeelDown;
+				wheelDown = targetWheelDown;
 
 				animObject.animation["Base Stack"].speed = 0;
 
@@ -113,9 +113,9 @@ public class Antonov : Aircraft {
 	public override void landingGearToggle (){
 		// Toggling only works airborne in the NORMAL state.
 		if (!isLanded && state == NORMAL) {
-			targetWHeelDown = !targetWHeelDown;
+			targetWheelDown = !targetWheelDown;
 
-			if (targetWHeelDown) {
+			if (targetWheelDown) {
 				// Lowering plays the clip backwards from the up end; raising plays it forwards
 				// from 0.
 				deployTimer = closeState;

@@ -20,7 +20,7 @@ public class FighterJet : Aircraft {
 	private Transform[] wheels;
 
 	private float deployTimer;
-	private bool targetWHeelDown;
+	private bool targetWheelDown;
 
 	private float speedShake;
 
@@ -46,7 +46,7 @@ public class FighterJet : Aircraft {
 			wheelDown = false;
 		}
 
-		targetWHeelDown = wheelDown;
+		targetWheelDown = wheelDown;
 
 		if (wheelDown) {
 			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "ON";
@@ -69,7 +69,7 @@ public class FighterJet : Aircraft {
 	/// Setting the target as well keeps a later toggle from flipping to the wrong state.
 	/// </summary>
 	public override void forceWheelDown (){
-		targetWHeelDown = true;
+		targetWheelDown = true;
 		base.forceWheelDown ();
 	}
 
@@ -110,7 +110,7 @@ public class FighterJet : Aircraft {
 		if (deployTimer > 0) {
 			deployTimer -= Time.deltaTime;
 
-			if (targetWHeelDown) {
+			if (targetWheelDown) {
 				// The deploy timer counts down from deployDuration, so the lerp covers the whole arc.
 				setWheelRotations(Quaternion.Lerp (openRotation, closeRotation, deployTimer / deployDuration));
 			} else {
@@ -118,7 +118,7 @@ public class FighterJet : Aircraft {
 			}
 
 			if (deployTimer <= 0) {
-				wheelDown = targetWHeelDown;
+				wheelDown = targetWheelDown;
 
 				if (wheelDown) {
 					Main.instance.gameScreen.HUD.updateCatChat("Landing gear down! Ready to land pilot!", Hud.NORMAL);
@@ -169,9 +169,9 @@ public class FighterJet : Aircraft {
 
 	public override void landingGearToggle (){
 		if (!isLanded && state == NORMAL) {
-			targetWHeelDown = !targetWHeelDown;
+			targetWheelDown = !targetWheelDown;
 
-			if (targetWHeelDown) {
+			if (targetWheelDown) {
 				// Subtracting the time left reverses a move partway through: with 0.2 left, the
 				// new move runs 0.3.
 				deployTimer = deployDuration - deployTimer;

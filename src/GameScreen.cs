@@ -131,16 +131,16 @@ public class GameScreen : MonoBehaviour {
 
 		for (; numOfEnemies > 0; numOfEnemies --){
 			// Enemy types are usually 1 to 3; 15% of the time 1 to 5.
-			int enemyTypeReward = Random.Range(1, 4);
+			int enemyType = Random.Range(1, 4);
 
 			if (Random.value < 0.15f) {
-				enemyTypeReward = Random.Range (1, 6);
+				enemyType = Random.Range (1, 6);
 			}
 
 			// Each enemy adds its type squared times 10, so type 3 gives 90 on top of the 50 base.
-			newMission.flightReward += Mathf.FloorToInt(Mathf.Pow(enemyTypeReward, 2) * 10);
+			newMission.flightReward += Mathf.FloorToInt(Mathf.Pow(enemyType, 2) * 10);
 
-			newMission.enemyAIList.Add (enemyTypeReward);
+			newMission.enemyAIList.Add (enemyType);
 		}
 
 		newMission.isDay = Random.value < 0.5f;

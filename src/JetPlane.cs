@@ -11,7 +11,7 @@ public class Jetplane : Aircraft {
 	/// closeState is the gear clip length; time 0 is gear down and closeState is gear up.
 	/// </summary>
 	private float closeState, deployTimer;
-	private bool targetWHeelDown;
+	private bool targetWheelDown;
 
 	private void Start(){
 		aircraftType = Main.AIRLINER_TYPE;
@@ -37,7 +37,7 @@ public class Jetplane : Aircraft {
 			wheelDown = false;
 		}
 		
-		targetWHeelDown = wheelDown;
+		targetWheelDown = wheelDown;
 		
 		if (wheelDown) {
 			Main.instance.gameScreen.HUD.landingGearStateTxt.text = "ON";
@@ -59,7 +59,7 @@ public class Jetplane : Aircraft {
 			deployTimer -= Time.deltaTime;
 			
 			if (deployTimer <= 0) {
-				wheelDown = targetWHeelDown;
+				wheelDown = targetWheelDown;
 				
 				animObject.animation["Base Stack"].speed = 0;
 				
@@ -103,9 +103,9 @@ public class Jetplane : Aircraft {
 	public override void landingGearToggle (){
 		// The gear only toggles in flight in the NORMAL state.
 		if (!isLanded && state == NORMAL) {
-			targetWHeelDown = !targetWHeelDown;
+			targetWheelDown = !targetWheelDown;
 			
-			if (targetWHeelDown) {
+			if (targetWheelDown) {
 				// Lowering plays the clip backwards from the up end; raising plays it forwards
 				// from 0.
 				deployTimer = closeState;

@@ -34,15 +34,15 @@ public class MissionObject : MonoBehaviour {
         {
             // Example: native 960x640, target 1136x640 gives divX 1.183 and divY 1. Then
             // round(960*1)=960, scale 960/1136=0.845, and divX becomes 1.183*0.845 = 1.0.
-            float fAfterM_fDivY = Mathf.Round(m_camera.NativeResolution.x * m_fDivY);
-            float scale = fAfterM_fDivY / m_camera.TargetResolution.x;
+            float fittedSize = Mathf.Round(m_camera.NativeResolution.x * m_fDivY);
+            float scale = fittedSize / m_camera.TargetResolution.x;
             m_fDivX = m_fDivX * scale;
 
         }
         else
         {
-            float fAfterM_fDivY = Mathf.Round(m_camera.NativeResolution.y * m_fDivX);
-            float scale = fAfterM_fDivY / m_camera.TargetResolution.y;
+            float fittedSize = Mathf.Round(m_camera.NativeResolution.y * m_fDivX);
+            float scale = fittedSize / m_camera.TargetResolution.y;
             m_fDivY = m_fDivY * scale;
         }
     }
@@ -61,7 +61,7 @@ public class MissionObject : MonoBehaviour {
     bool flashWheelState = true;
     bool insideTarget = true;
     float beepDelay;
-    bool infintyWave;
+    bool infiniteWave;
     public static float m_fDivX = 1;
     public static float m_fDivY = 1;
     // init mission
@@ -143,7 +143,7 @@ public class MissionObject : MonoBehaviour {
         
 
         if (freeFlight) {
-            infintyWave = true;
+            infiniteWave = true;
         } else {
 
         }
@@ -246,7 +246,7 @@ public class MissionObject : MonoBehaviour {
 
         // In free flight the queue never runs out: a random AI type from 1 to 5 is appended, so
         // victory is never reached.
-        if (infintyWave && enemySpawnNum > enemies.Count - 1)
+        if (infiniteWave && enemySpawnNum > enemies.Count - 1)
         {
             enemyAIList.Add(Random.Range(1, 6));
             enemySpawnNum = 0;

@@ -177,13 +177,13 @@ public class enemyJet : MonoBehaviour
 
     void explode()
     {
-        GameObject explode2 = (GameObject)Instantiate(Main.instance.explodeBigPrefab);
-        explode2.transform.position = transform.position;
+        GameObject explosion = (GameObject)Instantiate(Main.instance.explodeBigPrefab);
+        explosion.transform.position = transform.position;
         if ((transform.position - Main.instance.gameCam.transform.position).magnitude < 100)
         {
             Main.instance.activeMission.forceShake = 0.5f;
         }
-        Destroy(explode2, 1);
+        Destroy(explosion, 1);
     }
 
     void FixedUpdate()
