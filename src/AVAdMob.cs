@@ -70,7 +70,7 @@ public class AVAdMob : MonoBehaviour {
     /// When nothing is loaded this only logs; no load is started here.
     /// </summary>
     public void showInterstitial(){
-        if (this.interstitial.IsLoaded() == true){
+        if (this.interstitial.IsLoaded()){
             
             Debug.Log("interstitial show");
             this.interstitial.Show();

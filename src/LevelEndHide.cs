@@ -17,8 +17,7 @@ public class LevelEndHide : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The object also hides as soon as the aircraft leaves the NORMAL state.
-		int state = Main.instance.activeMission.aircraft.state;
-		if (state != Aircraft.NORMAL) {
+		if (Main.instance.activeMission.aircraft.state != Aircraft.NORMAL) {
 			gameObject.SetActive(false);
 		}
 	}

@@ -135,7 +135,7 @@ public class LevelSelect : MonoBehaviour {
 				// The first one or two random missions stay at their base requirement; the rest
 				// need addRequirement more.
 				if (i > Random.Range (0, 2)) {
-					level.mission.flightRequirement += (int)(addRequirement);
+					level.mission.flightRequirement += addRequirement;
 
 					level.init();
 				}
@@ -175,9 +175,7 @@ public class LevelSelect : MonoBehaviour {
 			
 			// This assumes at least 15 buttons exist.
 			for (int i = 0; i < 15; i ++) {
-				LevelSelectObject currentLevel = levelSelectors[i];
-				
-				currentLevel.completed.SetActive(i < numComplete);
+				levelSelectors[i].completed.SetActive(i < numComplete);
 			}
 		} else {
 			levelSelectors[levelSelected].completed.SetActive(true);

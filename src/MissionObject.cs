@@ -668,8 +668,7 @@ public class MissionObject : MonoBehaviour {
 
             // Example: a speed of 300 gives pitch 1.5. Slow flight never drops below 0.8, and fast
             // flight never goes above 2.2.
-            float lowWindPitch = Mathf.Clamp(velocity / 200, 0.8f, 2.2f);
-            Main.instance.soundHandler.lowWind.pitch = lowWindPitch;
+            Main.instance.soundHandler.lowWind.pitch = Mathf.Clamp(velocity / 200, 0.8f, 2.2f);
 
             aircraft.engineSound.pitch = Mathf.Clamp(velocity / aircraft.maxFowardSpeed, 0.7f, 1.3f);
             aircraft.engineSound.volume = Main.instance.soundHandler.sfxVol;

@@ -25,14 +25,14 @@ public class VPad : tk2dUIBaseItemControl {
 	private bool isUp = false;
 	
 	void OnEnable() {
-		if ((bool)uiItem) { 
+		if (uiItem) { 
 			uiItem.OnDown += ButtonDown;
 			uiItem.OnRelease += ButtonRelease;
 		}
 	}
 	
 	void OnDisable() {
-		if ((bool)uiItem) {
+		if (uiItem) {
 			uiItem.OnDown -= ButtonDown;
 			uiItem.OnRelease -= ButtonRelease;
 		}
@@ -81,7 +81,7 @@ public class VPad : tk2dUIBaseItemControl {
 		isTouching = false;
         if (resetPos)
         {
-            if ((bool)handle) {
+            if (handle) {
                 // Handle is put back at the pad centre, one unit towards the camera so it draws in
                 // front.
                 handle.localPosition = transform.InverseTransformPoint(this.renderer.bounds.center) + Vector3.back;
@@ -99,7 +99,7 @@ public class VPad : tk2dUIBaseItemControl {
     {
         isTouching = false;
         acceptInput = true;
-        if ((bool)handle)
+        if (handle)
         {
             handle.localPosition = transform.InverseTransformPoint(this.renderer.bounds.center) + Vector3.back;
         }
@@ -118,7 +118,7 @@ public class VPad : tk2dUIBaseItemControl {
     {
         if (!acceptInput)
         {
-            if ((bool)handle)
+            if (handle)
             {
                 Vector3 endPos = new Vector3(x * renderer.bounds.size.x / 2, y * renderer.bounds.size.y / 2, -1);
                 handle.localPosition = Vector3.Lerp(handle.localPosition, endPos, Time.deltaTime);
@@ -153,11 +153,8 @@ public class VPad : tk2dUIBaseItemControl {
                     ipos.y = Mathf.Clamp(ipos.y, min.y, max.y);
 
                     // Converts local offset to -1..1 by dividing by half the pad size.
-                    float _x = Mathf.Clamp(ipos.x / (this.renderer.bounds.size.x / 2), -1, 1);
-                    float _y = Mathf.Clamp(ipos.y / (this.renderer.bounds.size.y / 2), -1, 1);
-
-                    position.x = _x;
-                    position.y = _y;
+                    position.x = Mathf.Clamp(ipos.x / (this.renderer.bounds.size.x / 2), -1, 1);
+                    position.y = Mathf.Clamp(ipos.y / (this.renderer.bounds.size.y / 2), -1, 1);
 
                     // Pushing one axis past 0.85 cuts the other to a tenth, making near-straight
                     // pulls straight.
@@ -170,7 +167,7 @@ public class VPad : tk2dUIBaseItemControl {
                         position.y *= 0.1f;
                     }
 
-                    if ((bool)handle)
+                    if (handle)
                     {
                         handle.localPosition = ipos;
                     }

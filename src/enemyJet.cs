@@ -195,8 +195,7 @@ public class enemyJet : MonoBehaviour
             Vector3 endPos = Main.instance.activeMission.aircraft.transform.position - Main.instance.activeMission.aircraft.transform.forward * 5 + Vector3.up * 5;
             endPos.y = Mathf.Max(120, endPos.y);
             Vector3 dir = endPos - transform.position;
-            Quaternion lookRot = Quaternion.identity;
-            lookRot = Quaternion.LookRotation(dir);
+            Quaternion lookRot = Quaternion.LookRotation(dir);
 
             transform.rotation = Quaternion.RotateTowards(transform.rotation, lookRot, turnSpeed * Time.deltaTime);
 
